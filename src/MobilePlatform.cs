@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class MobilePlatform : MonoBehaviour {
+		
+		Vector3 tmpPosition;
+		float angle;
+		public float range = 20;
+	// Use this for initialization
+	void Start () {
+		tmpPosition = gameObject.transform.position;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		angle += 1 * Time.deltaTime;
+		// Restart the angle
+		if(angle > 2 * Mathf.PI)
+		{
+			angle -= 2 * Mathf.PI;
+		}
+		
+		gameObject.transform.Translate (0, tmpPosition.y +Mathf.Cos(angle) * range - gameObject.transform.position.y,0);
+	
+	}
+}

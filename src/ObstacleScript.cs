@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ObstacleScript : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	void OnTriggerEnter(Collider col)
+	{
+		PlayerController Link= ((Collider)col).gameObject.GetComponent<PlayerController>();
+		if (Link == null) {
+			return;
+		}
+		Link.collideWithObstacle();
+	}
+}

@@ -1,0 +1,35 @@
+/*
+ * Pickup that adds score when any collider enters it: 10 points with sound 6 if the object is
+ * named "Bonus", otherwise 1 point with sound 9. It then leaves a particle copy for two seconds
+ * and destroys itself.
+ */
+using UnityEngine;
+
+public class TriggerMoney : MonoBehaviour {
+
+	public GameObject particles;
+
+	// Use this for initialization
+	void Start () {
+
+	}
+
+	public void OnTriggerEnter(Collider col){
+		if (gameObject.name=="Bonus") {
+			Constants.score.add (10);
+			AudioManager.playSound (6);
+		} else {
+			Constants.score.add(1);
+			AudioManager.playSound (9);
+		}
+		GameObject go = (GameObject) Instantiate (particles);
+		go.transform.position = new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y,gameObject.transform.position.z);
+		Destroy (go, 2f);
+		Destroy (gameObject);
+	}
+
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
