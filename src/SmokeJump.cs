@@ -11,6 +11,8 @@ public class SmokeJump : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Destroy(gameObject, 2.0f);
+		animator = GetComponent<SpriteAnimator>();
+		animator.setStateListener(0, new ListenerJump(this));
 	}
 	
 	// Update is called once per frame
