@@ -134,8 +134,9 @@ public static class Scenes {
 	}
 
 	// Main1..Main5: floors with two gaps, a breakable platform over a short one, a mobile
-	// platform off the runner's path, two animals and two walls before the first gap, one of each
-	// after the unstoppable power-up, and the level's end at Constants.levelSizes.
+	// platform off the runner's path, two animals and two walls before the first gap, an animal
+	// and two walls after the unstoppable power-up (in each pair the first wall's parent is the
+	// second, so that an unstoppable runner breaks both), and the level's end at Constants.levelSizes.
 	static void Level(int level) {
 		Shared();
 		Add<AudioManager>(new GameObject("AudioManager"));
@@ -159,7 +160,7 @@ public static class Scenes {
 		Animal("Ave", 35);
 		Wall("Muro1", 43, Wall("Muro2", 44.5f, null));
 		Animal("Pcerdo2", 90);
-		Wall("Muro3", 96, null);
+		Wall("Muro3", 96, Wall("Muro4", 97.5f, null));
 		Add<ObstacleScript>(Box("Techo", 66, TOP + 4.5f, 2, 1, "Untagged", true));
 
 		GameObject overlay = Obj("ambient", 0, 5, -5, 16, 10, 1);
