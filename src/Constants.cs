@@ -27,7 +27,7 @@ public static class Constants {
 	public static int[] moneyLevels = new int[5];
 	public static int[] itemsLevels = new int[5];
 	// Posicion x en la que termina cada uno de los cinco niveles.
-	public static float[] levelSizes = {120, 140, 160, 180, 200};
+	public static float[] levelSizes = {230, 250, 270, 290, 310};
 
 	public static EthSecureNumber score = new EthSecureNumber();
 	public static EthSecureNumber specialItems = new EthSecureNumber();

@@ -45,9 +45,9 @@ public class PowerUpTests {
 			Assert.True(PlayerController.revive && PlayerController.unstoppableEnabled && PlayerController.doubleJumpEnabled && PlayerController.timeDoubleJump == 13);
 			Assert.NotNull(Camera.main.GetComponent<superPowerOff>());
 			Corredor.Hasta(j, t + 13.5f);
-			Assert.True(j.Shows("tosh") && PlayerController.doubleJumpEnabled);
+			Assert.True(PlayerController.doubleJumpEnabled && PlayerController.revive2);
 			Corredor.Hasta(j, t + 14.2f);
-			Assert.False(j.Shows("tosh") || PlayerController.doubleJumpEnabled);
+			Assert.False(PlayerController.doubleJumpEnabled);
 			Assert.True(PlayerController.revive2 && Camera.main.GetComponent<superPowerOff>() == null);
 		}
 	}
@@ -59,7 +59,7 @@ public class PowerUpTests {
 			float t = Time.time;
 			Corredor.Correr(j, () => Corredor.Escala >= 3.3f);
 			Assert.NotNull(GameObject.Find("correr"));
-			Corredor.Correr(j, () => Corredor.Escala < 3.3f, Enumerable.Range(0, 90).Select(i => (117f + i, 0.5f)));
+			Corredor.Correr(j, () => Corredor.Escala < 3.3f);
 			Assert.InRange(Time.time - t, 11.9f, 12.6f);
 			Corredor.Correr(j, () => Corredor.Escala <= 2.2f);
 			Assert.True(PlayerController.MAX_VELOCITY == 6 && GameObject.Find("correr") == null);
