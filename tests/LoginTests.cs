@@ -118,6 +118,15 @@ public class LoginTests {
 			Assert.True(j.WaitFor(() => Fallos(j) == 4 && j.Shows("backgroundNoConexion"), 30));
 			j.Click("btCloseNoConexion");
 			Assert.True(j.Shows("stlBotonAtras") && !Cargando());
+			Engine.LoadScene("Main1");
+			j.WaitFor(() => Corredor.Pos.x > 3);
+			j.Click("buttonPauseTexture");
+			j.Click("buttonAgainTexture");
+			Assert.True(j.WaitFor(() => j.Shows("backgroundNoConexion"), 30));
+			j.Run("wait 0.1");
+			j.Click("btInvitedNoConexion");
+			Assert.True(Corredor.Pos.x < 1 && !j.Shows("backgroundNoConexion"));
+			Assert.True(j.WaitFor(() => Corredor.Pos.x > 2));
 		}
 	}
 
