@@ -177,6 +177,7 @@ namespace UnityEngine {
 			Dictionary<object, object> map = new Dictionary<object, object>();
 			GameObject copy = CloneTree(original, null, map);
 			copy.name = original.name + "(Clone)";
+			copy.activeSelf = true;
 			foreach (KeyValuePair<object, object> pair in map.ToList())
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
 			if (position.HasValue) copy.transform.position = position.Value;
