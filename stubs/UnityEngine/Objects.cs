@@ -201,9 +201,6 @@ namespace UnityEngine {
 			set { localPos = parentTransform == null ? value : value - parentTransform.position; }
 		}
 
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-
 		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
 		public void Translate(Vector3 translation, Space relativeTo = Space.Self) {
