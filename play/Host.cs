@@ -65,7 +65,7 @@ public static class Host {
 				break;
 			case "show":
 				Frames(1, paced);
-				return "scene " + Engine.SceneName + "\n" + string.Concat(GUI.lastPass.Select(c => c + "\n"));
+				return "scene " + Application.loadedLevelName + "\n" + string.Concat(GUI.lastPass.Select(c => c + "\n"));
 			case "quit":
 				return null;
 			default:

@@ -50,7 +50,7 @@ public class Juego : IDisposable {
 	}
 
 	public string Log { get { return log.ToString(); } }
-	public string Scene { get { return Engine.SceneName; } }
+	public string Scene { get { return Application.loadedLevelName; } }
 
 	public void Run(string command) { Host.Run(command, false); }
 

@@ -44,8 +44,6 @@ namespace UnityEngine {
 			scenes[name]();
 		}
 
-		public static string SceneName { get { return loadedLevel; } }
-
 		// Takes an object and its children out of the scene, as a prefab that only Instantiate copies.
 		public static void Prefab(GameObject go) {
 			scene.Remove(go);
