@@ -65,7 +65,7 @@ public static class Host {
 				break;
 			case "show":
 				Frames(1, paced);
-				return "scene " + Application.loadedLevelName + "\n" + string.Concat(GUI.lastPass.Select(c => c + "\n"));
+				return "scene " + Application.loadedLevelName + "\n" + string.Concat(GUI.lastPass.Select(c => c + "\n")) + Seen();
 			case "quit":
 				return null;
 			default:
@@ -73,6 +73,21 @@ public static class Host {
 				return "unknown command: " + line + "\n";
 		}
 		return string.Empty;
+	}
+
+	// The renderer's stand-in: each active object with an enabled Renderer inside the main camera's
+	// orthographic view (half-height 5, the screen's aspect), with its world position.
+	static string Seen() {
+		Vector3 c = Camera.main.transform.position;
+		float h = 5, w = h * Screen.width / Screen.height;
+		string seen = string.Empty;
+		foreach (GameObject go in Engine.Objects) {
+			Renderer r = go.GetComponent<Renderer>();
+			Vector3 p = go.transform.position;
+			if (r && r.enabled && Math.Abs(p.x - c.x) <= w && Math.Abs(p.y - c.y) <= h)
+				seen += string.Format(CultureInfo.InvariantCulture, "Object {0} {1:0.0} {2:0.0}\n", go.name, p.x, p.y);
+		}
+		return seen;
 	}
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

@@ -169,11 +169,11 @@ public class MenuTests {
 		public Pair<string, bool> ultimo = new Pair<string, bool>("Color", false);
 
 		void OnGUI() {
-			ultimo = CustomComponents.Combobox(new Rect(100, 20, 200, 20), ultimo.First, new[] { "Rojo", "Verde", "Azul" }, ultimo.Second, GUI.skin, null);
+			ultimo = CustomComponents.Combobox(new Rect(300, 100, 200, 20), ultimo.First, new[] { "Rojo", "Verde", "Azul" }, ultimo.Second, GUI.skin, null);
 		}
 	}
 
-	// Job 18: a click opens the combobox's list and a click on an item selects it and closes the list.
+	// Job 18: a click opens the combobox's list under its button, and a click on an item selects it and closes the list.
 	[Fact]
 	public void Combobox_AbreYElige() {
 		using (Juego j = new Juego("Intro")) {
@@ -182,6 +182,7 @@ public class MenuTests {
 			Assert.False(j.Shows("Verde"));
 			j.Click("Color");
 			Assert.True(combo.ultimo.Second && j.Shows("Rojo") && j.Shows("Azul"));
+			Assert.Equal((300f, 120f, 300f, 160f), (j.Control("Rojo").rect.x, j.Control("Rojo").rect.y, j.Control("Azul").rect.x, j.Control("Azul").rect.y));
 			j.Click("Verde");
 			Assert.Equal("Verde", combo.ultimo.First);
 			Assert.False(combo.ultimo.Second || j.Shows("Rojo"));

@@ -46,4 +46,15 @@ public class SceneryTests {
 			Assert.True(fondo2.color.r == 1 && fondo2.color.g < fondo.color.g && fondo2.color.b < 1);
 		}
 	}
+
+	[Fact] // show: after the GUI, each active object with an enabled renderer in the camera's view, at its position.
+	public void Show_ListaLoQueVeLaCamara() {
+		using (Juego j = Corredor.Nivel("Main1")) {
+			j.Run("wait 0.1");
+			string visto = Host.Run("show", false);
+			Assert.Matches(@"^scene Main1\n(.*\n)*Button \[.*\] buttonPauseTexture\n(.*\n)*Object Desoyo 0\.\d 4\.0\n", visto);
+			Assert.Contains("\nObject Esp1 14.0 6.3\n", visto);
+			foreach (string oculto in new[] { "Pcerdo", "ambient", "correr" }) Assert.DoesNotContain(oculto, visto);
+		}
+	}
 }

@@ -31,6 +31,7 @@ namespace UnityEngine {
 		internal static string typed = string.Empty;
 
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
+		public static List<GameObject> Objects { get { return scene.Where(go => go.activeInHierarchy).ToList(); } }
 		internal static bool HasScene(string name) { return name != null && scenes.ContainsKey(name); }
 
 		// Builds the named scene at once, in place of the current one.
@@ -39,6 +40,7 @@ namespace UnityEngine {
 			scene.Clear();
 			routines.Clear();
 			destroys.Clear();
+			GUI.modalLastPass = false;
 			loadedLevel = name;
 			pendingLevel = null;
 			scenes[name]();

@@ -65,7 +65,8 @@ namespace UnityEngine {
 		static List<DrawnControl> drawing = new List<DrawnControl>();
 		static Stack<Vector2> offsets = new Stack<Vector2>();
 		static Vector2 offset;
-		static bool modalLastPass, modalThisPass;
+		internal static bool modalLastPass;
+		static bool modalThisPass;
 		static int insideModal;
 		static string nextName, focused = string.Empty;
 		static int fieldCount;
@@ -167,7 +168,7 @@ namespace UnityEngine {
 
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) {
 			offsets.Push(offset);
-			offset = new Vector2(offset.x + position.x - scrollPosition.x, offset.y + position.y - scrollPosition.y);
+			offset = new Vector2(offset.x + position.x - viewRect.x - scrollPosition.x, offset.y + position.y - viewRect.y - scrollPosition.y);
 			return scrollPosition;
 		}
 
