@@ -76,15 +76,14 @@ public static class Host {
 	}
 
 	// The renderer's stand-in: each active object with an enabled Renderer inside the main camera's
-	// orthographic view (half-height 5, the screen's aspect), with its world position.
+	// view (the screen's corners in the world), with its world position.
 	static string Seen() {
-		Vector3 c = Camera.main.transform.position;
-		float h = 5, w = h * Screen.width / Screen.height;
+		Vector3 low = Camera.main.ScreenToWorldPoint(Vector3.zero), high = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
 		string seen = string.Empty;
 		foreach (GameObject go in Engine.Objects) {
 			Renderer r = go.GetComponent<Renderer>();
 			Vector3 p = go.transform.position;
-			if (r && r.enabled && Math.Abs(p.x - c.x) <= w && Math.Abs(p.y - c.y) <= h)
+			if (r && r.enabled && p.x >= low.x && p.x <= high.x && p.y >= low.y && p.y <= high.y)
 				seen += string.Format(CultureInfo.InvariantCulture, "Object {0} {1:0.0} {2:0.0}\n", go.name, p.x, p.y);
 		}
 		return seen;
