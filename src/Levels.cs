@@ -107,7 +107,7 @@ public class Levels : MonoBehaviour {
 		print ("resp - " + resp);
 		resp = formatString(resp);
 		JSONObject elements = JSONObject.Parse(resp);
-		if(elements.ContainsKey("success")){
+		if(elements == null || elements.ContainsKey("success")){
 			Constants.levelsUnlocked = 1;
 		} else if(elements.ContainsKey("status")){
 			Constants.levelsUnlocked = 1;

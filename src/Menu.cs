@@ -264,7 +264,7 @@ public class Menu : MonoBehaviour
 		// after one load. A logged-in player goes to Levels, anyone else to Login.
 		if (Constants.loggedIn)
 		{	
-			if (loadLevels && Application.CanStreamedLevelBeLoaded("Login"))
+			if (loadLevels && Application.CanStreamedLevelBeLoaded("Levels"))
 			{						
 				Application.LoadLevel("Levels");
 				loadLevels = false;
@@ -444,7 +444,7 @@ public class Menu : MonoBehaviour
 			// Avatars 4 and 3 are buttons only when the exist flag at position 2 or 3 reads true;
 			// otherwise the cancel image fills the same slot. objs3 is filled only by
 			// getProfileInfo.
-			if(objs3[2].ToString()=="true")
+			if(objs3 != null && objs3.Length > 2 && Convert.ToString(objs3[2])=="true")
 			{
 				if(GUI.Button(new Rect(220 *Constants.RELACION_X,420*Constants.RELACION_Y,boyAvatar2.width*Constants.RELACION_X*scala,boyAvatar2.height*Constants.RELACION_Y*scala),boyAvatar2))
 				{
@@ -466,7 +466,7 @@ public class Menu : MonoBehaviour
 				
 			}
 			
-			if(objs3[3].ToString()=="true")
+			if(objs3 != null && objs3.Length > 3 && Convert.ToString(objs3[3])=="true")
 			{
 				
 				if(GUI.Button(new Rect(90*Constants.RELACION_X,420  *Constants.RELACION_Y,girlAvatar2.width*Constants.RELACION_X*scala,girlAvatar2.height*Constants.RELACION_Y*scala),girlAvatar2))

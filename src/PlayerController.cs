@@ -300,7 +300,7 @@ public class PlayerController : MonoBehaviour {
         else if (UnityEngine.GUI.Button(new Rect(Screen.width - 180 * Constants.RELACION_X, 20*Constants.RELACION_Y, buttonPauseWidth * Constants.RELACION_Y, buttonPauseHeight * Constants.RELACION_Y), botNoSound))
         {
             sound = true;
-            AudioListener.volume = 100;
+            AudioListener.volume = 1;
         }
 
 
@@ -406,17 +406,17 @@ public class PlayerController : MonoBehaviour {
 
 
 			float h = 89 * Constants.RELACION_Y;
-            if (UnityEngine.GUI.Button(new Rect(Screen.width*0.45f,Screen.height*0.65f, 106 * Constants.RELACION_X,h * Constants.RELACION_Y), buttonLevelsTexture)){
+            if (UnityEngine.GUI.Button(new Rect(Screen.width*0.45f,Screen.height*0.65f, 106 * Constants.RELACION_X,h), buttonLevelsTexture)){
                 loadLevels = true;
             }
 
             
-            if (UnityEngine.GUI.Button(new Rect(Screen.width*0.555f,Screen.height*0.65f, 93 * Constants.RELACION_X,h * Constants.RELACION_Y), buttonAgainTexture)){
+            if (UnityEngine.GUI.Button(new Rect(Screen.width*0.555f,Screen.height*0.65f, 93 * Constants.RELACION_X,h), buttonAgainTexture)){
                 resetGame(true);
             }
 
             
-            if (UnityEngine.GUI.Button(new Rect(Screen.width*0.65f,Screen.height*0.65f, 105 * Constants.RELACION_X,h * Constants.RELACION_Y), buttonContinueTexture)){
+            if (UnityEngine.GUI.Button(new Rect(Screen.width*0.65f,Screen.height*0.65f, 105 * Constants.RELACION_X,h), buttonContinueTexture)){
                 pausedInterface = false;
 
                 if(Constants.level < (Constants.levelsUnlocked-1) && Constants.level < Constants.levelsAllowed-1 && Constants.level < 4)
@@ -798,7 +798,7 @@ public class PlayerController : MonoBehaviour {
         {
             Vector3 dir = Vector3.up;//Ray hacia arriba
             RaycastHit[] platforms;
-            for(int a = 1;; a++)//a es el factor de correccion para el rayo, ya que si se llega a hacer un hueco el personaje tendria que pasar encima de este
+            for(int a = 1; this.gameObject.transform.position.x + a <= Constants.levelSizes[Constants.level] + 2; a++)//a es el factor de correccion para el rayo, ya que si se llega a hacer un hueco el personaje tendria que pasar encima de este
             {
                 platforms = Physics.RaycastAll(new Vector3(this.gameObject.transform.position.x +a,25,this.gameObject.transform.position.z), -dir, 22 );//Otro Ray hacia arriba para los gameObjects del tipo Floor
                 if(platforms.Length > 0)
@@ -806,6 +806,10 @@ public class PlayerController : MonoBehaviour {
                     toPosition = new Vector3(this.gameObject.transform.position.x, platforms[0].point.y+1, this.gameObject.transform.position.z);
                     break;
                 }
+            }
+            if(toPosition == Vector3.zero)
+            {
+                reviving = false;//Sin plataforma hasta el final del nivel: se pierde como en una caida sin revivir
             }
         }
         else

@@ -47,7 +47,7 @@ public class SpriteAnimator : MonoBehaviour {
 		timeToChange = 1f/(float)FPS;
 		GetComponent<Renderer>().material.mainTextureScale=new Vector2(dx, dy);
 
-		actualAnimations = new int[countValidEntries(animaciones)][];
+		actualAnimations = new int[animaciones.Length][];
 		for(int i=0; i<animaciones.Length;i++){
 			if(!animaciones[i].Trim().Equals(String.Empty)){
 				string[] currentStingValues = animaciones[i].Split(new Char[]{','});
@@ -116,10 +116,11 @@ public class SpriteAnimator : MonoBehaviour {
 		
 		// Creamos el vector de animaciones.
 		int[] values = new int[count];
+		count=0;
 		for(int i=0; i<entries.Length;i++){
 			String entry = entries[i].Trim();
 			if(!entry.Equals(String.Empty)){
-				values[i] = int.Parse(entry);
+				values[count++] = int.Parse(entry);
 			}			
 		}
 

@@ -52,13 +52,13 @@ public class itemPoder : MonoBehaviour {
             PlayerController.MAX_VELOCITY = 8;
             PlayerController.texturaFestival = true;
             PlayerController.texturaTosh = false;
-            PlayerController.texturaMinichip = false;
+            PlayerController.texturaMinichip2 = false;
             AudioManager.playSound(12);
             Destroy((itemPoder)GetComponent(typeof(itemPoder)));
         }
         else if (master)
         {
-            master = true;
+            master = false;
             enlace.correr.gameObject.SetActive(true);
             Camera.main.GetComponent<Camera>().gameObject.AddComponent(typeof(superPowerOff));
             superPowerOff.timeSuperPower = true;
@@ -68,7 +68,7 @@ public class itemPoder : MonoBehaviour {
             PlayerController.timeUnstoppable = timeUnstoppable;
             PlayerController.MAX_VELOCITY = 8;
             PlayerController.texturaTosh = true;
-            PlayerController.texturaMinichip = false;
+            PlayerController.texturaMinichip2 = false;
             PlayerController.texturaFestival = false;
             PlayerController.revive = true;
             AudioManager.playSound(12);

@@ -13,7 +13,7 @@ public class GameMenuTests {
 			j.Click("botSound");
 			Assert.Equal(0, AudioListener.volume);
 			j.Click("botNoSound");
-			Assert.Equal(100, AudioListener.volume);
+			Assert.Equal(1, AudioListener.volume);
 			j.Click("buttonHelpTexture");
 			float x = Corredor.Pos.x;
 			j.Click("buttonArrowDown");

@@ -114,6 +114,10 @@ public class LoginTests {
 			Assert.True(j.WaitFor(() => Fallos(j) == 2 && j.Shows("backgroundNoConexion"), 30));
 			j.Click("btCloseNoConexion");
 			Assert.False(j.Shows("backgroundNoConexion") || Cargando());
+			j.Click("buttonHome");
+			j.Click("buttonRight");
+			Assert.True(j.Shows("girlCancel") && j.Shows("boyCancel"));
+			j.Click("buttonCloseProfile");
 			j.Click("button");
 			Assert.True(j.WaitFor(() => Fallos(j) == 4 && j.Shows("backgroundNoConexion"), 30));
 			j.Click("btCloseNoConexion");

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -42,13 +43,21 @@ public class PowerUpTests {
 			Assert.False(PlayerController.revive || j.Shows("tosh"));
 			Corredor.Correr(j, () => j.Shows("tosh"));
 			float t = Time.time;
-			Assert.True(PlayerController.revive && PlayerController.unstoppableEnabled && PlayerController.doubleJumpEnabled && PlayerController.timeDoubleJump == 13);
+			Assert.True(PlayerController.revive && PlayerController.unstoppableEnabled && PlayerController.doubleJumpEnabled && PlayerController.timeDoubleJump == 13 && !itemPoder.master);
 			Assert.NotNull(Camera.main.GetComponent<superPowerOff>());
 			Corredor.Hasta(j, t + 13.5f);
 			Assert.True(PlayerController.doubleJumpEnabled && PlayerController.revive2);
 			Corredor.Hasta(j, t + 14.2f);
 			Assert.False(PlayerController.doubleJumpEnabled);
 			Assert.True(PlayerController.revive2 && Camera.main.GetComponent<superPowerOff>() == null);
+		}
+		using (Juego j = Corredor.Nivel("Main1")) { // With no floor ahead up to the level's end, the save button ends the level as a fall.
+			Corredor.Correr(j, () => PlayerController.revive, Corredor.Ruta.Where(s => s.x < 70));
+			Object.Destroy(GameObject.Find("Piso4"));
+			GameObject.Find("Desoyo").transform.position = new Vector3(Constants.levelSizes[0] - 3, -11, 0);
+			Assert.True(j.WaitFor(() => j.Shows("buttonSaveText"), 1));
+			Task<bool> salvar = Task.Run(() => { j.Click("buttonSaveText"); return j.WaitFor(() => j.Shows("fallInterfaceTexture"), 1); });
+			Assert.True(salvar.Wait(10000) && salvar.Result);
 		}
 	}
 

@@ -26,7 +26,7 @@ public class RunnerRulesTests {
 		Assert.Equal(int.MaxValue - 7, suma.getValue());
 	}
 
-	[Fact] // SpriteAnimator: a cell's offset in the grid, the sequence loops, enterFrame each step, action on each last index but not while paused.
+	[Fact] // SpriteAnimator: a cell's offset in the grid, blank entries keep the states' places, the sequence loops, enterFrame each step, action on each last index but not while paused.
 	public void SpriteAnimatorRecorreLasCeldas() {
 		using (Juego j = new Juego("Main1")) {
 			GameObject go = new GameObject("Sprite");
@@ -36,11 +36,21 @@ public class RunnerRulesTests {
 			a.columnas = 4;
 			a.FPS = 25;
 			a.animaciones = new[] { "0,1", "5,6,7" };
+			GameObject huecos = new GameObject("Huecos");
+			huecos.AddComponent<Renderer>();
+			SpriteAnimator b = huecos.AddComponent<SpriteAnimator>();
+			b.filas = 1;
+			b.columnas = 4;
+			b.FPS = 25;
+			b.animaciones = new[] { "0,1", " ", "2,,3," };
 			j.Run("wait 0.02");
 			Assert.True(r.material.mainTextureScale == new Vector2(0.25f, 0.5f) && r.material.mainTextureOffset == new Vector2(0, 0.5f));
 			Oyente oyente = new Oyente();
 			a.setStateListener(1, oyente);
+			Oyente enHuecos = new Oyente();
+			b.setStateListener(2, enHuecos);
 			j.Run("wait 0.3");
+			Assert.Equal(new[] { 2, 3, 2, 3 }, enHuecos.celdas.Take(4));
 			Assert.Equal(new[] { 5, 6, 7, 5, 6, 7, 5 }, oyente.celdas);
 			Assert.Equal(2, oyente.acciones);
 			Assert.True(r.material.mainTextureOffset == new Vector2(0.25f, 0));
