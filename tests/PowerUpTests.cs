@@ -1,5 +1,5 @@
 using System.Linq;
-using System.Threading.Tasks;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -56,8 +56,10 @@ public class PowerUpTests {
 			Object.Destroy(GameObject.Find("Piso4"));
 			GameObject.Find("Desoyo").transform.position = new Vector3(Constants.levelSizes[0] - 3, -11, 0);
 			Assert.True(j.WaitFor(() => j.Shows("buttonSaveText"), 1));
-			Task<bool> salvar = Task.Run(() => { j.Click("buttonSaveText"); return j.WaitFor(() => j.Shows("fallInterfaceTexture"), 1); });
-			Assert.True(salvar.Wait(10000) && salvar.Result);
+			bool perdio = false;
+			Thread salvar = new Thread(() => { j.Click("buttonSaveText"); perdio = j.WaitFor(() => j.Shows("fallInterfaceTexture"), 1); }) { IsBackground = true };
+			salvar.Start();
+			Assert.True(salvar.Join(10000) && perdio);
 		}
 	}
 
