@@ -744,13 +744,13 @@ public class PlayerController : MonoBehaviour {
                 {
                     Constants.levelsUnlocked = Constants.level+2;
                 }
-                AudioManager.playSound(11);  
+                AudioManager.playSound(AudioManager.CIERRE_NIVEL);  
             }
             else
             {
                 showInterfaceLose = true;
                 updateScore();
-                AudioManager.playSound(0);
+                AudioManager.playSound(AudioManager.CAER);
             }
         }
         if (this.gameObject.transform.position.y < -10) {//Es como un piso donde si cae debajo de este requerimiento, cae afuera de la plataforma, se termina el nivel
@@ -765,7 +765,7 @@ public class PlayerController : MonoBehaviour {
                 showInterfaceLose = true;
                 updateScore();
             }
-            AudioManager.playSound(0);
+            AudioManager.playSound(AudioManager.CAER);
         }
     }
 
@@ -1041,14 +1041,14 @@ public class PlayerController : MonoBehaviour {
                                     
                                     if (hit.collider.gameObject.name.IndexOf("P") != -1) {
 
-                                        AudioManager.playSound(2); //Pollo
+                                        AudioManager.playSound(AudioManager.PISA_CERDO);
 
                                         GameObject death = Instantiate(MuerteCerdo, hit.collider.gameObject.transform.position + new Vector3(0, 0.1f, 0), Quaternion.Euler(0, 0, 180)) as GameObject;
 
                                         Destroy(death, 0.58f);
                                     } else {
 
-                                        AudioManager.playSound(1); //Cerdo
+                                        AudioManager.playSound(AudioManager.PISA_AVE);
 
                                         GameObject death = Instantiate(MuertePajaro, hit.collider.gameObject.transform.position + new Vector3(0, 0.1f, 0), Quaternion.Euler(0, 0, 180)) as GameObject;
 
@@ -1095,14 +1095,14 @@ public class PlayerController : MonoBehaviour {
                         } else {
                             if (hit.collider.gameObject.name.IndexOf("P") != -1) {
 
-                                AudioManager.playSound(2); //Pollo
+                                AudioManager.playSound(AudioManager.PISA_CERDO);
 
                                 GameObject death = Instantiate(MuerteCerdo, hit.collider.gameObject.transform.position + new Vector3(0, 0.1f, 0), Quaternion.Euler(0, 0, 180)) as GameObject;
 
                                 Destroy(death, 0.58f);
                             } else {
 
-                                AudioManager.playSound(1); //Cerdo
+                                AudioManager.playSound(AudioManager.PISA_AVE);
 
                                 GameObject death = Instantiate(MuertePajaro, hit.collider.gameObject.transform.position + new Vector3(0, 0.1f, 0), Quaternion.Euler(0, 0, 180)) as GameObject;
                                 
@@ -1126,11 +1126,11 @@ public class PlayerController : MonoBehaviour {
 
                             if (hit.collider.gameObject.name.IndexOf("P") != -1) {
 
-                                AudioManager.playSound(8); //Pollo
+                                AudioManager.playSound(AudioManager.TROPIEZA_CERDO);
 
                             } else {
 
-                                AudioManager.playSound(7); //Cerdo
+                                AudioManager.playSound(AudioManager.TROPIEZA_AVE);
                             }
 
                             hit.collider.gameObject.GetComponent<AnimalScript>().addListener();//Muevete a la derecha, choque de colision tipo Animal
@@ -1147,7 +1147,7 @@ public class PlayerController : MonoBehaviour {
                                     Constants.score.setValue(0);
                                 }
                             }
-                            AudioManager.playSound(13); //Ruido de choque de Obstaculo
+                            AudioManager.playSound(AudioManager.TROPIEZA_MURO); //Ruido de choque de Obstaculo
                         }
 
 
@@ -1206,7 +1206,7 @@ public class PlayerController : MonoBehaviour {
         gravityInit = this.gameObject.transform.position.y;
         gravityLastRegister = this.gameObject.transform.position.y;
         animator.setStateListener(state, new ListenerJump2Fall(this));
-        AudioManager.playSound(5);
+        AudioManager.playSound(AudioManager.SALTO);
 
         Instantiate(smokeJump, new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y + 0.2f, this.gameObject.transform.position.z - 2), new Quaternion(0, 0, 0, 1));
 

@@ -1,7 +1,7 @@
 /*
- * Pickup that adds score when any collider enters it: 10 points with sound 6 if the object is
- * named "Bonus", otherwise 1 point with sound 9. It then leaves a particle copy for two seconds
- * and destroys itself.
+ * Pickup that adds score when any collider enters it: 10 points with sound SUPER_MONEDA if the
+ * object is named "Bonus", otherwise 1 point with sound MONEDA. It then leaves a particle copy for
+ * two seconds and destroys itself.
  */
 using UnityEngine;
 
@@ -17,10 +17,10 @@ public class TriggerMoney : MonoBehaviour {
 	public void OnTriggerEnter(Collider col){
 		if (gameObject.name=="Bonus") {
 			Constants.score.add (10);
-			AudioManager.playSound (6);
+			AudioManager.playSound (AudioManager.SUPER_MONEDA);
 		} else {
 			Constants.score.add(1);
-			AudioManager.playSound (9);
+			AudioManager.playSound (AudioManager.MONEDA);
 		}
 		GameObject go = (GameObject) Instantiate (particles);
 		go.transform.position = new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y,gameObject.transform.position.z);

@@ -35,7 +35,7 @@ public class TriggerSpecialItem : MonoBehaviour {
 			enlace.itemReto.SetActive(true);
 			enlace.itemReto.gameObject.AddComponent(typeof(itemReto));
 			Constants.specialItems.add (1);
-			AudioManager.playSound (10);
+			AudioManager.playSound (AudioManager.ALCANZA_ALIMENTOS);
 		}
 		GameObject go = (GameObject) Instantiate (particles);
 		go.transform.position = new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y,gameObject.transform.position.z);
@@ -63,7 +63,7 @@ public class TriggerSpecialItem : MonoBehaviour {
 			PlayerController.revive3 = revive;
 			PlayerController.revive = revive;
 
-			AudioManager.playSound (12);
+			AudioManager.playSound (AudioManager.GALLETA);
 		}else if (this.big){
 			print("tratando de crecer .. ");
 			// Stopping first restarts the growth coroutine instead of running two copies at once.
@@ -73,7 +73,7 @@ public class TriggerSpecialItem : MonoBehaviour {
 			PlayerController.timeUnstoppable = 12;
 			PlayerController.MAX_VELOCITY = 8f;
 			enlace.correr.gameObject.SetActive(true);
-			AudioManager.playSound (12);
+			AudioManager.playSound (AudioManager.GALLETA);
 		}
 
 	}

@@ -41,7 +41,7 @@ public class itemPoder : MonoBehaviour {
             PlayerController.texturaMinichip2 = true;
             PlayerController.texturaFestival = false;
             PlayerController.texturaTosh = false;
-            AudioManager.playSound(12);
+            AudioManager.playSound(AudioManager.GALLETA);
             Destroy((itemPoder)GetComponent(typeof(itemPoder)));
         }
         else if (speed)
@@ -53,7 +53,7 @@ public class itemPoder : MonoBehaviour {
             PlayerController.texturaFestival = true;
             PlayerController.texturaTosh = false;
             PlayerController.texturaMinichip2 = false;
-            AudioManager.playSound(12);
+            AudioManager.playSound(AudioManager.GALLETA);
             Destroy((itemPoder)GetComponent(typeof(itemPoder)));
         }
         else if (master)
@@ -71,7 +71,7 @@ public class itemPoder : MonoBehaviour {
             PlayerController.texturaMinichip2 = false;
             PlayerController.texturaFestival = false;
             PlayerController.revive = true;
-            AudioManager.playSound(12);
+            AudioManager.playSound(AudioManager.GALLETA);
             Destroy((itemPoder)GetComponent(typeof(itemPoder)));
         }
 	}
