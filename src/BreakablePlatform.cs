@@ -7,7 +7,7 @@ public class BreakablePlatform : MonoBehaviour {
     float speed = 10;
     // Update is called once per frame
     void Update() {
-        if (caer)gameObject.transform.parent.Translate(0, -1 * Time.deltaTime * (speed), 0);
+        if (caer)gameObject.transform.parent.Translate(0, -Time.deltaTime * speed, 0);
     }
 
     public void down() {

@@ -90,7 +90,7 @@ public class Levels : MonoBehaviour {
 		System.Random myRnd = new System.Random();
 		currentTip = myRnd.Next(tipsTextures.Length);
 		loadingLevel = string.Empty;
-		velCarrusel = (int)(Screen.width/100);
+		velCarrusel = Screen.width/100;
 		
 		if (!Constants.guest) {
 			loader.GET("http://www.game-portal.example/api/usuario/conseguirNievelesCompletos?idUsuario=" + Constants.idUser + "&key=YOUR_API_KEY&format=JSON", this, "callbackNiveles");
@@ -381,7 +381,7 @@ public class Levels : MonoBehaviour {
 	
 	void showProgressBar(int windowId){
 		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), tipsTextures[currentTip]);
-		GUI.DrawTexture(new Rect((278)*Constants.RELACION_X, 442*Constants.RELACION_Y, 405*Constants.RELACION_X, 128*Constants.RELACION_Y), loaderTextures[currentLoader]);
+		GUI.DrawTexture(new Rect(278*Constants.RELACION_X, 442*Constants.RELACION_Y, 405*Constants.RELACION_X, 128*Constants.RELACION_Y), loaderTextures[currentLoader]);
 	}
 
 	void guiMovil() {

@@ -112,7 +112,7 @@ public class Login : MonoBehaviour
 				string tempo_name = response.GetString ("nombre").ToString ();
 				tempo_name = tempo_name + response.GetString ("apellido").ToString ();
 				
-				PlayerPrefs.SetString ("namePlayer", tempo_name.ToString ());
+				PlayerPrefs.SetString ("namePlayer", tempo_name);
 				Constants.loggedIn = true;
 				Constants.guest = false;
 				Constants.firstTimeVideo = true;
@@ -163,7 +163,7 @@ public class Login : MonoBehaviour
 			GUI.contentColor = new Color (0.72f, 0.22f, 0.26f);
 			GUI.Label (new Rect (0.26f*Screen.width - 350, 0.6f*Screen.height, 700, 80), messageDialog);
 		}
-		GUI.contentColor = new Color (1, 1, 1);		
+		GUI.contentColor = Color.white;		
 	}
 	
 	void buildNewRegister()
@@ -231,7 +231,7 @@ public class Login : MonoBehaviour
 		GUI.SetNextControlName("nick");
 		username = GUI.TextField (new Rect (60*Constants.RELACION_X, 227*Constants.RELACION_Y, 325*Constants.RELACION_X, 28*Constants.RELACION_Y), username, stlTransparente);
 		GUI.SetNextControlName("pass");
-		password = GUI.PasswordField (new Rect (60*Constants.RELACION_X, 293*Constants.RELACION_Y, 325*Constants.RELACION_X, 28*Constants.RELACION_Y), password, "*" [0], stlTransparente);
+		password = GUI.PasswordField (new Rect (60*Constants.RELACION_X, 293*Constants.RELACION_Y, 325*Constants.RELACION_X, 28*Constants.RELACION_Y), password, '*', stlTransparente);
 		if (username.CompareTo (string.Empty) == 0 && GUI.GetNameOfFocusedControl().CompareTo("nick") != 0) {
 			GUI.Label (new Rect (60*Constants.RELACION_X, 227*Constants.RELACION_Y, 325*Constants.RELACION_X, 28*Constants.RELACION_Y), Constants.EMAIL, stlTransparente);
 		}

@@ -10,7 +10,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using UnityEngine;
 using System;
 using System.Security;
 using Boomlagoon.JSON;
@@ -223,7 +222,7 @@ public class Menu : MonoBehaviour
 			// Parses the coin count as an int and formats it as a whole-number currency in es-CO,
 			// which groups thousands with dots, so 12500 is grouped as 12.500. For non-negative
 			// counts the next line drops the first character, the currency symbol.
-			money = Convert.ToInt32(profile.GetString("monedas")).ToString("C0",CultureInfo.CreateSpecificCulture("es-CO")).ToString();
+			money = Convert.ToInt32(profile.GetString("monedas")).ToString("C0",CultureInfo.CreateSpecificCulture("es-CO"));
 			money = money.ToString().Substring(1);
 
             JSONArray array2 = profile.GetArray("avatares");
@@ -299,12 +298,8 @@ public class Menu : MonoBehaviour
 
 		GUI.DrawTexture(new Rect(0,0, Screen.width,Screen.height), bg);
 
-		float relacionAspecto=(float)bgSup.width / (float)bgSup.height;
-
 		// Shrinks the account panel to 85 percent of its scaled size.
 		float scala = 0.85f;
-
-		relacionAspecto = Constants.RELACION_Y;
 
 		// Starts the overlay at once and leaves the scene change to Update.
 		if(GUI.Button(new Rect(0.57f * Screen.width, 0.665f*Screen.height, button.width*Constants.RELACION_X, button.height*Constants.RELACION_Y),button))
@@ -331,7 +326,7 @@ public class Menu : MonoBehaviour
 			}
 		}
 
-		if(GUI.Button(new Rect(0,0.65f*Screen.height,Screen.width*relacionAspecto*0.3f ,Screen.height*relacionAspecto*0.35f),buttonZalmevia))
+		if(GUI.Button(new Rect(0,0.65f*Screen.height,Screen.width*Constants.RELACION_Y*0.3f ,Screen.height*Constants.RELACION_Y*0.35f),buttonZalmevia))
 		{
 			Constants.openBrowserTab("http://www.kids-world.example/", "_blank");
 		}

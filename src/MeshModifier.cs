@@ -12,7 +12,7 @@ public class MeshModifier : MonoBehaviour {
 				newUVs[i] = Vector2.zero;
 				continue;
 			}
-			newUVs[i] = new Vector2(mesh.uv[i].x,mesh.uv[i].y);			
+			newUVs[i] = mesh.uv[i];			
 		}
 		mesh.uv = newUVs;
 	}

@@ -12,7 +12,7 @@ public class MobilePlatform : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		angle += 1 * Time.deltaTime;
+		angle += Time.deltaTime;
 		// Restart the angle
 		if(angle > 2 * Mathf.PI)
 		{

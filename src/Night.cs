@@ -11,12 +11,12 @@ public class Night : MonoBehaviour {
 		plane2 = GameObject.Find("Background2");
 
 
-		plane1.gameObject.GetComponent<Renderer>().material.color = Color.white;
-		plane2.gameObject.GetComponent<Renderer>().material.color=Color.white;
+		plane1.GetComponent<Renderer>().material.color = Color.white;
+		plane2.GetComponent<Renderer>().material.color=Color.white;
 
-		plane1.gameObject.AddComponent(typeof(Plane1));
-		plane2.gameObject.AddComponent(typeof(Plane2));
+		plane1.AddComponent(typeof(Plane1));
+		plane2.AddComponent(typeof(Plane2));
 
-		Destroy(GetComponent(typeof(Night)) as Night);
+		Destroy(GetComponent(typeof(Night)));
 	}
 }

@@ -14,7 +14,7 @@ public class ObstacleScript : MonoBehaviour {
 
 	void OnTriggerEnter(Collider col)
 	{
-		PlayerController Link= ((Collider)col).gameObject.GetComponent<PlayerController>();
+		PlayerController Link= col.gameObject.GetComponent<PlayerController>();
 		if (Link == null) {
 			return;
 		}

@@ -39,6 +39,6 @@ public class Plane1 : MonoBehaviour {
 			yield return new WaitForSeconds (0.01f);
 		}
 
-		Destroy(GetComponent(typeof(Plane1)) as Plane1);
+		Destroy(GetComponent(typeof(Plane1)));
 	}
 }

@@ -39,6 +39,6 @@ public class Plane2 : MonoBehaviour {
 			yield return new WaitForSeconds (0.01f);
 		}
 
-		Destroy(GetComponent(typeof(Plane2)) as Plane2);
+		Destroy(GetComponent(typeof(Plane2)));
 	}
 }

@@ -156,7 +156,7 @@ public class PlayerController : MonoBehaviour {
         }
         texturaMinichip2 = false;
         Constants.level = currentLevel;
-        initPosition = new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y, this.gameObject.transform.position.z);
+        initPosition = this.gameObject.transform.position;
 
         animator = this.gameObject.GetComponent<SpriteAnimator>();
         bckgrnd = GameObject.Find("Background");
@@ -518,7 +518,7 @@ public class PlayerController : MonoBehaviour {
         {
 
             
-            this.gameObject.transform.position = new Vector3(initPosition.x, initPosition.y, initPosition.z);
+            this.gameObject.transform.position = initPosition;
             Constants.score.setValue(0);
             Constants.specialItems.setValue(0);
             showInterface = false;
@@ -835,7 +835,7 @@ public class PlayerController : MonoBehaviour {
 
     //Mov fondo.
     void scrollOverBackground(bool doBckgrndScroll) {
-        Vector2 offset = new Vector2(bckgrnd.GetComponent<Renderer>().material.mainTextureOffset.x, bckgrnd.GetComponent<Renderer>().material.mainTextureOffset.y);
+        Vector2 offset = bckgrnd.GetComponent<Renderer>().material.mainTextureOffset;
 
 
         if (velocity < MAX_VELOCITY) {
@@ -853,7 +853,7 @@ public class PlayerController : MonoBehaviour {
             }
 
         } else if (stopped < 0) {
-            this.gameObject.transform.Translate(new Vector3(((velocity / -1) * Time.deltaTime), 0f, 0f));
+            this.gameObject.transform.Translate(new Vector3((-velocity * Time.deltaTime), 0f, 0f));
         }
 
         if (doBckgrndScroll) {
@@ -865,7 +865,7 @@ public class PlayerController : MonoBehaviour {
 
 
 
-        offset = new Vector2(bckgrnd2.GetComponent<Renderer>().material.mainTextureOffset.x, bckgrnd2.GetComponent<Renderer>().material.mainTextureOffset.y);
+        offset = bckgrnd2.GetComponent<Renderer>().material.mainTextureOffset;
         if (stopped == 0 && doBckgrndScroll) {
             offset.x += 0.0002f;
         }

@@ -42,9 +42,9 @@ public class SpriteAnimator : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		dx = 1f/(float)columnas;
-		dy = 1f/(float)filas;
-		timeToChange = 1f/(float)FPS;
+		dx = 1f/columnas;
+		dy = 1f/filas;
+		timeToChange = 1f/FPS;
 		GetComponent<Renderer>().material.mainTextureScale=new Vector2(dx, dy);
 
 		actualAnimations = new int[animaciones.Length][];

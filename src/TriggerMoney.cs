@@ -23,7 +23,7 @@ public class TriggerMoney : MonoBehaviour {
 			AudioManager.playSound (AudioManager.MONEDA);
 		}
 		GameObject go = (GameObject) Instantiate (particles);
-		go.transform.position = new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y,gameObject.transform.position.z);
+		go.transform.position = gameObject.transform.position;
 		Destroy (go, 2f);
 		Destroy (gameObject);
 	}

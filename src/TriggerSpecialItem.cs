@@ -38,7 +38,7 @@ public class TriggerSpecialItem : MonoBehaviour {
 			AudioManager.playSound (AudioManager.ALCANZA_ALIMENTOS);
 		}
 		GameObject go = (GameObject) Instantiate (particles);
-		go.transform.position = new Vector3 (gameObject.transform.position.x, gameObject.transform.position.y,gameObject.transform.position.z);
+		go.transform.position = gameObject.transform.position;
 		Destroy (go, 2f);
 
 		// The object lasts until the frame ends, so the effect code below still runs.

@@ -24,7 +24,7 @@ public class dobleJump : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(0.5f);
 		enlace.saltar.gameObject.SetActive (false);
-		Destroy ((dobleJump)GetComponent (typeof(dobleJump)));
+		Destroy (GetComponent (typeof(dobleJump)));
 	}
 
 }

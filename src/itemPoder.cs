@@ -42,7 +42,7 @@ public class itemPoder : MonoBehaviour {
             PlayerController.texturaFestival = false;
             PlayerController.texturaTosh = false;
             AudioManager.playSound(AudioManager.GALLETA);
-            Destroy((itemPoder)GetComponent(typeof(itemPoder)));
+            Destroy(GetComponent(typeof(itemPoder)));
         }
         else if (speed)
         {
@@ -54,13 +54,13 @@ public class itemPoder : MonoBehaviour {
             PlayerController.texturaTosh = false;
             PlayerController.texturaMinichip2 = false;
             AudioManager.playSound(AudioManager.GALLETA);
-            Destroy((itemPoder)GetComponent(typeof(itemPoder)));
+            Destroy(GetComponent(typeof(itemPoder)));
         }
         else if (master)
         {
             master = false;
             enlace.correr.gameObject.SetActive(true);
-            Camera.main.GetComponent<Camera>().gameObject.AddComponent(typeof(superPowerOff));
+            Camera.main.gameObject.AddComponent(typeof(superPowerOff));
             superPowerOff.timeSuperPower = true;
             PlayerController.doubleJumpEnabled = true;
             PlayerController.timeDoubleJump = 13;
@@ -72,7 +72,7 @@ public class itemPoder : MonoBehaviour {
             PlayerController.texturaFestival = false;
             PlayerController.revive = true;
             AudioManager.playSound(AudioManager.GALLETA);
-            Destroy((itemPoder)GetComponent(typeof(itemPoder)));
+            Destroy(GetComponent(typeof(itemPoder)));
         }
 	}
 	

@@ -13,7 +13,7 @@ public class itemReto : MonoBehaviour {
 		yield return new WaitForSeconds(0.9f);
 		
         gameObject.SetActive(false);
-        Destroy((itemReto)GetComponent(typeof(itemReto)));
+        Destroy(GetComponent(typeof(itemReto)));
 	}
 	
 	// Update is called once per frame

@@ -35,7 +35,7 @@ public class superPowerOff : MonoBehaviour {
 					PlayerController.timeDoubleJump = 0;
      				PlayerController.doubleJumpEnabled = false;
 					enlace.saltar.gameObject.SetActive (false);
-					Destroy ((superPowerOff)GetComponent (typeof(superPowerOff)));
+					Destroy (GetComponent (typeof(superPowerOff)));
 				}
 			}
 		}
