@@ -11,10 +11,10 @@ public class BreakablePlatform : MonoBehaviour {
     }
 
     public void down() {
-        if(caer==false)StartCoroutine(down2());
+        if(caer==false)StartCoroutine(downAfterDelay());
     }
 
-    IEnumerator down2() {
+    IEnumerator downAfterDelay() {
         yield return new WaitForSeconds(0.2f);
         caer = true;
     }

@@ -109,10 +109,10 @@ public class Login : MonoBehaviour
 			messageDialog = Constants.ERROR_INGRESAR;
 		} else {
 			if (response.GetBoolean ("success") == true) {
-				string tempo_name = response.GetString ("nombre").ToString ();
-				tempo_name = tempo_name + response.GetString ("apellido").ToString ();
+				string playerName = response.GetString ("nombre").ToString ();
+				playerName = playerName + response.GetString ("apellido").ToString ();
 				
-				PlayerPrefs.SetString ("namePlayer", tempo_name);
+				PlayerPrefs.SetString ("namePlayer", playerName);
 				Constants.loggedIn = true;
 				Constants.guest = false;
 				Constants.firstTimeVideo = true;

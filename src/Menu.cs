@@ -32,9 +32,9 @@ public class Menu : MonoBehaviour
 	/// array: the raw entry, its avatar value and its exist flag. The profile window reads the
 	/// exist flags by position.
 	/// </summary>
-	object[] objs;
-	object[] objs2;
-	object[] objs3;
+	object[] avatarEntries;
+	object[] avatarValues;
+	object[] avatarExists;
 	
 	public  GUISkin skin;
 
@@ -108,8 +108,8 @@ public class Menu : MonoBehaviour
     /// Kept as objects and left empty until the profile arrives, so the labels draw blank text in
     /// the meantime.
     /// </summary>
-    object nameIs = string.Empty;
-    object ponts = string.Empty;
+    object fullName = string.Empty;
+    object points = string.Empty;
     object money = string.Empty;
     string wallpapers = "0";
     string doorHangers = "0";
@@ -214,10 +214,10 @@ public class Menu : MonoBehaviour
 
 			// The first and last name fields are concatenated and also saved as namePlayer, which
 			// the analytics screen name reads.
-			nameIs = profile.GetString("nombre").ToString() + profile.GetString("apellido").ToString();
-			PlayerPrefs.SetString("namePlayer",nameIs.ToString());
+			fullName = profile.GetString("nombre").ToString() + profile.GetString("apellido").ToString();
+			PlayerPrefs.SetString("namePlayer",fullName.ToString());
 
-			ponts = profile.GetString("puntos").ToString();
+			points = profile.GetString("puntos").ToString();
 			
 			// Parses the coin count as an int and formats it as a whole-number currency in es-CO,
 			// which groups thousands with dots, so 12500 is grouped as 12.500. For non-negative
@@ -225,27 +225,27 @@ public class Menu : MonoBehaviour
 			money = Convert.ToInt32(profile.GetString("monedas")).ToString("C0",CultureInfo.CreateSpecificCulture("es-CO"));
 			money = money.ToString().Substring(1);
 
-            JSONArray array2 = profile.GetArray("avatares");
+            JSONArray avatares = profile.GetArray("avatares");
 			Debug.Log(resp);
-			objs = new object[array2.Length];
-			objs2 = new object[array2.Length];
-			objs3 = new object[array2.Length];
+			avatarEntries = new object[avatares.Length];
+			avatarValues = new object[avatares.Length];
+			avatarExists = new object[avatares.Length];
 			
 			
 			
-			for (int i = 0; i < array2.Length; i++)
+			for (int i = 0; i < avatares.Length; i++)
 			{
 				
-				objs[i] = array2[i];
+				avatarEntries[i] = avatares[i];
 				// Each entry is turned back into text and reparsed as an object so its avatar and
 				// exist keys can be read.
-				JSONObject objects = JSONObject.Parse(objs[i].ToString());
+				JSONObject avatarEntry = JSONObject.Parse(avatarEntries[i].ToString());
 				
 				
-				objs2[i] = objects["avatar"];
-				objs3[i] = objects["exist"];
+				avatarValues[i] = avatarEntry["avatar"];
+				avatarExists[i] = avatarEntry["exist"];
 				
-				Debug.Log(objs3[i]);
+				Debug.Log(avatarExists[i]);
 			}	
 		}
 		catch(Exception err)
@@ -437,9 +437,9 @@ public class Menu : MonoBehaviour
 
 
 			// Avatars 4 and 3 are buttons only when the exist flag at position 2 or 3 reads true;
-			// otherwise the cancel image fills the same slot. objs3 is filled only by
+			// otherwise the cancel image fills the same slot. avatarExists is filled only by
 			// getProfileInfo.
-			if(objs3 != null && objs3.Length > 2 && Convert.ToString(objs3[2])=="true")
+			if(avatarExists != null && avatarExists.Length > 2 && Convert.ToString(avatarExists[2])=="true")
 			{
 				if(GUI.Button(new Rect(220 *Constants.RELACION_X,420*Constants.RELACION_Y,boyAvatar2.width*Constants.RELACION_X*scala,boyAvatar2.height*Constants.RELACION_Y*scala),boyAvatar2))
 				{
@@ -461,7 +461,7 @@ public class Menu : MonoBehaviour
 				
 			}
 			
-			if(objs3 != null && objs3.Length > 3 && Convert.ToString(objs3[3])=="true")
+			if(avatarExists != null && avatarExists.Length > 3 && Convert.ToString(avatarExists[3])=="true")
 			{
 				
 				if(GUI.Button(new Rect(90*Constants.RELACION_X,420  *Constants.RELACION_Y,girlAvatar2.width*Constants.RELACION_X*scala,girlAvatar2.height*Constants.RELACION_Y*scala),girlAvatar2))
@@ -546,12 +546,12 @@ public class Menu : MonoBehaviour
 
 		// The font size follows screen height: 25 at 560 pixels high, 50 at 1120.
 		GUI.skin.label.fontSize = (int)(25 *Constants.RELACION_Y);
-        GUI.Label(new Rect(735 * Constants.RELACION_X - 100 * Constants.RELACION_X * scala / 2, 140 * Constants.RELACION_Y, 100 * Constants.RELACION_X * scala , 40 * Constants.RELACION_Y * scala ), ponts.ToString());
+        GUI.Label(new Rect(735 * Constants.RELACION_X - 100 * Constants.RELACION_X * scala / 2, 140 * Constants.RELACION_Y, 100 * Constants.RELACION_X * scala , 40 * Constants.RELACION_Y * scala ), points.ToString());
         
 		// Dark brown for the name, the coins and the last two counters; the points keep the white
 		// set above.
 		GUI.contentColor = new Color(0.4235f,0.2235f,0.1098f);
-		GUI.Label(new Rect(680 *Constants.RELACION_X - 200 * Constants.RELACION_X * scala/2, 205 *Constants.RELACION_Y, 200 *Constants.RELACION_X * scala, 40 * Constants.RELACION_Y * scala ),nameIs.ToString());
+		GUI.Label(new Rect(680 *Constants.RELACION_X - 200 * Constants.RELACION_X * scala/2, 205 *Constants.RELACION_Y, 200 *Constants.RELACION_X * scala, 40 * Constants.RELACION_Y * scala ),fullName.ToString());
         
         GUI.Label(new Rect(650 *Constants.RELACION_X - 200 *Constants.RELACION_X * scala/2, 250 *Constants.RELACION_Y, 400 * Constants.RELACION_X * scala , 40 * Constants.RELACION_Y * scala ), money.ToString() + " Monedas");
 

@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class MobilePlatform : MonoBehaviour {
 		
-		Vector3 tmpPosition;
+		Vector3 startPosition;
 		float angle;
 		public float range = 20;
 	// Use this for initialization
 	void Start () {
-		tmpPosition = gameObject.transform.position;
+		startPosition = gameObject.transform.position;
 	}
 	
 	// Update is called once per frame
@@ -19,7 +19,7 @@ public class MobilePlatform : MonoBehaviour {
 			angle -= 2 * Mathf.PI;
 		}
 		
-		gameObject.transform.Translate (0, tmpPosition.y +Mathf.Cos(angle) * range - gameObject.transform.position.y,0);
+		gameObject.transform.Translate (0, startPosition.y +Mathf.Cos(angle) * range - gameObject.transform.position.y,0);
 	
 	}
 }

@@ -14,10 +14,10 @@ public class ObstacleScript : MonoBehaviour {
 
 	void OnTriggerEnter(Collider col)
 	{
-		PlayerController Link= col.gameObject.GetComponent<PlayerController>();
-		if (Link == null) {
+		PlayerController enlace= col.gameObject.GetComponent<PlayerController>();
+		if (enlace == null) {
 			return;
 		}
-		Link.collideWithObstacle();
+		enlace.collideWithObstacle();
 	}
 }

@@ -691,9 +691,9 @@ public class PlayerController : MonoBehaviour {
             gravityDeltaVelocity = 0f;
         }
 
-        bool lastjump = lastJump;
+        bool previousJump = lastJump;
         lastJump = jump;
-        jump = jump && !lastjump;
+        jump = jump && !previousJump;
 
         switch (state) {
             case AnimationStates.JUMP2RUN://Salto a la carrera de animaciones 

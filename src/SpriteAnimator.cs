@@ -50,8 +50,8 @@ public class SpriteAnimator : MonoBehaviour {
 		actualAnimations = new int[animaciones.Length][];
 		for(int i=0; i<animaciones.Length;i++){
 			if(!animaciones[i].Trim().Equals(String.Empty)){
-				string[] currentStingValues = animaciones[i].Split(new Char[]{','});
-				actualAnimations[i] = getValidEntries(currentStingValues);
+				string[] currentStringValues = animaciones[i].Split(new Char[]{','});
+				actualAnimations[i] = getValidEntries(currentStringValues);
 			}			
 		}
 

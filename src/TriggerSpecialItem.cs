@@ -17,11 +17,11 @@ public class TriggerSpecialItem : MonoBehaviour {
 	public float timeUnstoppable = 13f;
 	private bool activated = false;
 	private PlayerController enlace;
-	private big ast;
+	private big bigScript;
 	// Use this for initialization
 	void Start () {
 		enlace = FindObjectOfType (typeof(PlayerController)) as PlayerController;
-		ast = FindObjectOfType (typeof(big)) as big;
+		bigScript = FindObjectOfType (typeof(big)) as big;
 	}
 	
 	public void OnTriggerEnter(Collider col){
@@ -67,8 +67,8 @@ public class TriggerSpecialItem : MonoBehaviour {
 		}else if (this.big){
 			print("tratando de crecer .. ");
 			// Stopping first restarts the growth coroutine instead of running two copies at once.
-			ast.StopCoroutine ("crecer");
-			ast.StartCoroutine("crecer");
+			bigScript.StopCoroutine ("crecer");
+			bigScript.StartCoroutine("crecer");
 			PlayerController.unstoppableEnabled = true;
 			PlayerController.timeUnstoppable = 12;
 			PlayerController.MAX_VELOCITY = 8f;
