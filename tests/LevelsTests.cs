@@ -23,7 +23,7 @@ public class LevelsTests {
 		j.Run("click " + (System.Math.Max(r.x, 0) + 100) + " 270");
 	}
 
-	// Job 10: the completed levels load from the portal and an unlocked level opens after the portal's play count.
+	// The completed levels load from the portal and an unlocked level opens after the portal's play count.
 	[Fact]
 	public void Niveles_RecordsYAbreNivel() {
 		using (Juego j = new Juego("Menu", "7")) {

@@ -20,7 +20,7 @@ public class LoginTests {
 			return c.PostAsync(j.portal.BaseUrl + ruta, new StringContent(campos, Encoding.UTF8, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result;
 	}
 
-	// Job 6: Return in the password field sends the login; success stores name and id and opens Levels.
+	// Return in the password field sends the login; success stores name and id and opens Levels.
 	[Fact]
 	public void Login_IngresaYAbreNiveles() {
 		using (Juego j = new Juego("Login")) {
@@ -50,7 +50,7 @@ public class LoginTests {
 		}
 	}
 
-	// Job 7: the guest button clears the progress and opens Levels as a guest.
+	// The guest button clears the progress and opens Levels as a guest.
 	[Fact]
 	public void Login_Invitado() {
 		using (Juego j = new Juego("Login")) {
@@ -64,7 +64,7 @@ public class LoginTests {
 		}
 	}
 
-	// Job 8: a valid address is recorded by the portal and the success screen shows; close returns to the form.
+	// A valid address is recorded by the portal and the success screen shows; close returns to the form.
 	[Fact]
 	public void Registro_EnviaCorreo() {
 		using (Juego j = new Juego("Login")) {
@@ -95,7 +95,7 @@ public class LoginTests {
 		}
 	}
 
-	// Job 9: with the portal down the no-connection screen covers Login, Menu and Levels; close dismisses it, guest goes on.
+	// With the portal down the no-connection screen covers Login, Menu and Levels; close dismisses it, guest goes on.
 	[Fact]
 	public void SinConexion_PantallaCerrarEInvitado() {
 		using (Juego j = new Juego("Login", null, false)) {

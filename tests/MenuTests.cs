@@ -19,7 +19,7 @@ public class MenuTests {
 		using (HttpClient c = new HttpClient()) return c.GetStringAsync(j.portal.BaseUrl + ruta).Result;
 	}
 
-	// Job 1: the first start plays the video once; the tiles open the store pages and Reto opens Menu.
+	// The first start plays the video once; the tiles open the store pages and Reto opens Menu.
 	[Fact]
 	public void Intro_VideoUnaVezYTiles() {
 		using (Juego j = new Juego("Intro")) {
@@ -43,7 +43,7 @@ public class MenuTests {
 		}
 	}
 
-	// Job 2: a guest's site button opens the site and Play opens Login.
+	// A guest's site button opens the site and Play opens Login.
 	[Fact]
 	public void Menu_InvitadoSitioYJugar() {
 		using (Juego j = new Juego("Menu")) {
@@ -54,7 +54,7 @@ public class MenuTests {
 		}
 	}
 
-	// Job 3: a saved id restores the session; the overlay waits for the user and profile, then Play opens Levels.
+	// A saved id restores the session; the overlay waits for the user and profile, then Play opens Levels.
 	[Fact]
 	public void Menu_SesionGuardadaCargaUsuarioYPerfil() {
 		using (Juego j = new Juego("Menu", "8")) {
@@ -70,7 +70,7 @@ public class MenuTests {
 		}
 	}
 
-	// Job 4: the profile window shows name and points, switches pages, and the portal keeps the avatar chosen.
+	// The profile window shows name and points, switches pages, and the portal keeps the avatar chosen.
 	[Fact]
 	public void Perfil_EligeAvataresYCierra() {
 		using (Juego j = Cargado("7")) {
@@ -89,7 +89,7 @@ public class MenuTests {
 		}
 	}
 
-	// Job 5: logout makes a guest, clears progress and the saved id, so the next start stays a guest.
+	// Logout makes a guest, clears progress and the saved id, so the next start stays a guest.
 	[Fact]
 	public void Menu_CerrarSesion() {
 		using (Juego j = Cargado("7")) {
@@ -137,7 +137,7 @@ public class MenuTests {
 		}
 	}
 
-	// Job 16: the closing screen's button opens the terms page.
+	// The closing screen's button opens the terms page.
 	[Fact]
 	public void NoMoreGames_AbreTerminos() {
 		using (Juego j = new Juego("NoMoreGames")) {
@@ -146,7 +146,7 @@ public class MenuTests {
 		}
 	}
 
-	// Job 17: each scene logs its screen name and the login logs its event.
+	// Each scene logs its screen name and the login logs its event.
 	[Fact]
 	public void Analitica_PantallasYEventos() {
 		using (Juego j = new Juego("Intro")) {
@@ -173,7 +173,7 @@ public class MenuTests {
 		}
 	}
 
-	// Job 18: a click opens the combobox's list under its button, and a click on an item selects it and closes the list.
+	// A click opens the combobox's list under its button, and a click on an item selects it and closes the list.
 	[Fact]
 	public void Combobox_AbreYElige() {
 		using (Juego j = new Juego("Intro")) {
