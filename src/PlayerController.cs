@@ -1116,7 +1116,7 @@ public class PlayerController : MonoBehaviour {
                             if (currentPlatform != null) {
                                 if (Constants.isEqual(currentPlatform.transform.rotation.x, MIN_VELOCITY, 0.005f)) {//El choque hace moverse a la izquierda del personaje (MIN_VELOCITY = 0.2) cuando se cae el animal en la plataforma
                                     if (Constants.isEqual(currentPlatform.transform.rotation.y, 1, 0.03f)) {
-                                        avoidObjectToCollide = currentPlatform;//Obviar a las plataformas del tipo BreachablePlatform
+                                        avoidObjectToCollide = currentPlatform;//Obviar a las plataformas del tipo BreakablePlatform
                                     }
                                 }
                             }
