@@ -95,17 +95,6 @@ public class SpriteAnimator : MonoBehaviour {
 		paused = false;
 	}
 
-	private int countValidEntries(string[] entries){
-		int count=0;
-		
-		for(int i=0; i<entries.Length;i++){
-			if(!entries[i].Trim().Equals(String.Empty)){
-				count++;
-			}			
-		}
-		return count;
-	}
-
 	private int[] getValidEntries(string[] entries){
 		int count=0;
 		for (int i=0; i<entries.Length; i++) {
